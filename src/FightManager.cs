@@ -634,7 +634,7 @@ public class FightManager : MonoBehaviour
 
     private void InitAllEnemy(LevelModel levelModel, int chapter, int level)
     {
-        List<EnemyModel> firstEnemyList = LevelLoadManager.GetInstance().GetFirstEnemyList(chapter, level);
+        ArrayList firstEnemyList = LevelLoadManager.GetInstance().GetFirstEnemyList(chapter, level);
         foreach (EnemyModel em in firstEnemyList)
         {
             InitOneEnemy(em);
