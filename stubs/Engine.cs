@@ -139,8 +139,8 @@ namespace UnityEngine
             }
         }
 
-        // Calls a message such as Start, Update or ResultHandler on a behaviour, if it has one.
-        internal static void Call(MonoBehaviour b, string message, params object[] args)
+        // Calls a message such as Start, Update or a bound handler on a behaviour, if it has one.
+        public static void Call(MonoBehaviour b, string message, params object[] args)
         {
             MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null || m.GetParameters().Length != args.Length) return;
@@ -174,8 +174,6 @@ namespace UnityEngine
             Console.Error.WriteLine(e.GetType().FullName + ": " + e.Message + " (in " + b.GetType().Name + " on " + b.name + ")");
             Console.Error.WriteLine(e.StackTrace);
         }
-
-        internal static double Now { get { return time; } }
     }
 
     public sealed class WaitForSeconds

@@ -142,9 +142,11 @@ namespace UnityEngine
 
         public Collider collider { get { return GetComponent<Collider>(); } }
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
         {
-            T c = new T();
+            Component c = (Component)Activator.CreateInstance(type);
             Attach(c);
             return c;
         }
