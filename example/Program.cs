@@ -117,8 +117,7 @@ public static class Program
             if (sprite != null && sprite.spriteName != null) Console.WriteLine("sprite " + Path(go.transform) + ": " + sprite.spriteName);
         }
         FightManager fm = Camera.main == null ? null : Camera.main.GetComponent<FightManager>();
-        if (fm == null) return;
-        foreach (GameObject enemy in fm.objs)
+        foreach (GameObject enemy in fm == null ? new GameObject[0] : fm.objs)
         {
             if (enemy == null) continue;
             Transform soldier = enemy.transform.GetChild(0);
@@ -127,6 +126,7 @@ public static class Program
             Console.WriteLine("enemy " + model.GetId() + " kind " + model.GetInstance_id() + " at " + Math.Round(at.x) + " " + Math.Round(at.y)
                 + (soldier.GetComponent<Animator>().GetBool("dead") ? " dead" : " alive"));
         }
+        Console.WriteLine();
     }
 
     private static bool Under(Transform t, Transform root)

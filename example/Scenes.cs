@@ -283,7 +283,6 @@ public static class Scenes
         O(P + "/person_state_1");
         O(P + "/person_state_2");
         O(P + "/defense_tool", typeof(UISprite));
-        On(P + "/tool", fm, "UseToolXLB");
         On(P + "/fight_sgzs", fm, "UseToolSGZS");
         On(P + "/fight_kzyj", fm, "UseToolKZYJ");
         On(P + "/fight_sgd", fm, "UseToolSGD");

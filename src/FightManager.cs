@@ -529,6 +529,7 @@ public class FightManager : MonoBehaviour
         PlayerToolModel xlb = ((PlayerToolModel)(Player.GetInstance().toolTable[14]));
         hpTool_num--;
         xlb.DecNum();
+        xlb.IncUseNum();
         uifpm.UpdateHpTool(hpTool_num);
         hp = maxhp;
         lowHp = false;
@@ -1791,6 +1792,7 @@ public class FightManager : MonoBehaviour
                 Player.GetInstance().today_pay += arms.GetMax_fray_num();
                 Player.GetInstance().UpdateArmsTable(arms.GetId(), 3);
                 PlayerLoadManager.SavePlayer();
+                InitFightScence();
             }
         }
         if (option == 2)

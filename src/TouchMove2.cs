@@ -47,8 +47,7 @@ public class TouchMove2 : MonoBehaviour
 
     public void Move(float pos_x)
     {
-        // Clamps the target to ±2.4, but the next statement subtracts pos_x a second time from the
-        // clamped value, so one call moves the card by 2 × pos_x.
+        // Clamps the target to ±2.4.
         float next = this.selfTran.position.x - pos_x;
         if(next > 2.4f)
         {
@@ -59,7 +58,6 @@ public class TouchMove2 : MonoBehaviour
             next = -2.4f;
         }
         this.selfTran.position = new Vector3(next, this.selfTran.position.y, 0.0f);
-        this.selfTran.position = new Vector3(this.selfTran.position.x - pos_x, this.selfTran.position.y, 0.0f);
         // Scale falls 0.5 per 1.2 of distance: 1 at 0, 0.5 at ±1.2, and clamped to 0.2 from about
         // ±1.92 outward.
         float scale = this.size - 0.5f * Mathf.Abs(this.selfTran.position.x) / 1.2f;
