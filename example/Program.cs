@@ -116,6 +116,9 @@ public static class Program
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.spriteName != null) Console.WriteLine("sprite " + Path(go.transform) + ": " + sprite.spriteName);
         }
+        List<string> heard = live.Select(o => o.GetComponent<AudioSource>()).Where(a => a != null).SelectMany(a => a.played).ToList();
+        live.ForEach(o => o.GetComponent<AudioSource>()?.played.Clear());
+        if (heard.Count > 0) Console.WriteLine("heard: " + string.Join(" ", heard));
         FightManager fm = Camera.main == null ? null : Camera.main.GetComponent<FightManager>();
         foreach (GameObject enemy in fm == null ? new GameObject[0] : fm.objs)
         {
