@@ -135,5 +135,16 @@ sealed class InProcess : System.Runtime.Loader.AssemblyLoadContext
         foreach (string line in commands.Split('\n')) Call("Example", "Program", "Command", line.Trim());
     }
 
+    // What show printed.
+    public string Show()
+    {
+        TextWriter console = Console.Out;
+        StringWriter text = new StringWriter();
+        Console.SetOut(text);
+        try { Do("show"); }
+        finally { Console.SetOut(console); }
+        return text.ToString();
+    }
+
     public dynamic Player { get { return Call("Game", "Player", "GetInstance"); } }
 }
