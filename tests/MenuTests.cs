@@ -90,11 +90,13 @@ public class MenuTests
         Game game = Today(p => p.Element("progress_level").Value = "2");
         const string drag = "mouse 900 360\npress touch\nmouse 500 360\nwait 0.1\nrelease\nwait 1";
         string refused = game.Open().Do(Menu + "\nclick chapter_2").Show();
-        string second = game.Do("wait 2\n" + drag).Show();
+        string dragging = game.Do("wait 2\nmouse 900 360\npress touch\nmouse 500 360\nwait 0.1").Show();
+        string second = game.Do("release\nwait 1").Show();
         string third = game.Do(drag).Show();
         game.Close();
         Assert.Contains("warning_float/content: 通关上一章才能开启本章节!", refused);
         Assert.Contains("centre levels: level_1", refused);
+        Assert.DoesNotContain("centre levels", dragging);
         Assert.Contains("centre levels: level_2\n", second.Replace("\r", ""));
         Assert.Contains("intro: 第1章第2关", second);
         Assert.Contains(" next ", second);
