@@ -87,6 +87,24 @@ public class FightTests
     }
 
     [Fact]
+    public void TheSightPansOntoAnEnemyAndTheWallTakesTheFire()
+    {
+        Game game = Fight(2);
+        (int x, int y) = Game.Enemy(game.Show(), 1);
+        string off = game.Do("mouse " + (x + 100) + " " + y + "\nclick BackGround\nwait 0.3").Show();
+        string panned = game.Do("mouse 600 200\npress button\nmouse 350 200\nwait 0.04\nrelease").Show();
+        string covered = game.Do(Fire(2) + "\n" + Unzoom + "\npress cover\nwait 10").Show();
+        string exposed = game.Do("release\nwait 10").Show();
+        game.Close();
+        Assert.True(Game.Enemy(off, 1).x < 400, off);
+        Assert.InRange(Game.Enemy(panned, 1).x, 620, 660);
+        Assert.DoesNotContain("enemy 1 ", covered);
+        Assert.Contains("hit_wall", covered);
+        Assert.Equal("15000", Game.Label(covered, "propertyPanel/hp/label"));
+        Assert.True(int.Parse(Game.Label(exposed, "propertyPanel/hp/label")) < 15000, exposed);
+    }
+
+    [Fact]
     public void RunningOutOfRoundsOffersARevive_DecliningItLoses()
     {
         Game game = Fight(2);
