@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using static Build;
 
@@ -93,31 +94,16 @@ public static class Scenes
         // Armory and shops.
         const string A = "UI Root/armsPanel";
         BodyChangeHandler bch = O(A, typeof(BodyChangeHandler)).GetComponent<BodyChangeHandler>();
-        ArmsMoveManager amm = O(A + "/arms_info/arms", typeof(ArmsMoveManager)).GetComponent<ArmsMoveManager>();
-        for (int i = 1; i <= 6; i++) O(A + "/arms_info/arms/arms_" + i + "/background", typeof(UISprite));
-        for (int i = 1; i <= 6; i++) O(A + "/arms_info/arms/arms_" + i, typeof(UISprite), typeof(TouchMove));
-        O(A + "/arms_info/property", typeof(ArmsPropertyManager));
-        foreach (string label in new[] { "harm", "rate", "heat_ray", "fray_num", "buy/price" }) Label(A + "/arms_info/property/" + label);
+        ArmsMoveManager amm = Shop<ArmsMoveManager>(A + "/arms_info", "arms", "arms", 1, 6, typeof(TouchMove), typeof(ArmsPropertyManager), "harm", "rate", "heat_ray", "fray_num");
         On(A + "/arms_info/property/buy", amm, "BuyArms");
         On(A + "/arms_info/property/up", amm, "UpArms");
         On(A + "/arms_info/property/restore", amm, "StoreArms");
-        On(A + "/arms_info/arms_touch", amm, null, "TouchSuccess");
-        ToolMoveManager tmm = O(A + "/tool_info/tools", typeof(ToolMoveManager)).GetComponent<ToolMoveManager>();
-        for (int i = 11; i <= 14; i++) O(A + "/tool_info/tools/tool_" + i + "/background", typeof(UISprite));
-        for (int i = 11; i <= 14; i++) O(A + "/tool_info/tools/tool_" + i, typeof(UISprite), typeof(ToolTouchMove));
-        O(A + "/tool_info/property", typeof(ToolPropertyManager));
-        foreach (string label in new[] { "num", "intro", "buy/price" }) Label(A + "/tool_info/property/" + label);
+        ToolMoveManager tmm = Shop<ToolMoveManager>(A + "/tool_info", "tools", "tool", 11, 4, typeof(ToolTouchMove), typeof(ToolPropertyManager), "num", "intro");
         On(A + "/tool_info/property/buy", tmm, "BuyTool");
-        On(A + "/tool_info/tool_touch", tmm, null, "TouchSuccess");
-        DefenseToolMoveManager dmm = O(A + "/defense_info/defenses", typeof(DefenseToolMoveManager)).GetComponent<DefenseToolMoveManager>();
-        for (int i = 1; i <= 3; i++) O(A + "/defense_info/defenses/defense_" + i + "/background", typeof(UISprite));
-        for (int i = 1; i <= 3; i++) O(A + "/defense_info/defenses/defense_" + i, typeof(UISprite), typeof(ToolTouchMove));
-        O(A + "/defense_info/property", typeof(DefenseToolPropertyManager));
-        foreach (string label in new[] { "add_hp", "sunhao_num", "buy/price" }) Label(A + "/defense_info/property/" + label);
+        DefenseToolMoveManager dmm = Shop<DefenseToolMoveManager>(A + "/defense_info", "defenses", "defense", 1, 3, typeof(ToolTouchMove), typeof(DefenseToolPropertyManager), "add_hp", "sunhao_num");
         On(A + "/defense_info/property/buy", dmm, "BuyDefenseTool");
         On(A + "/defense_info/property/up", dmm, "UpDefenseTool");
         On(A + "/defense_info/property/restore", dmm, "StoreDefenseTool");
-        On(A + "/defense_info/defense_touch", dmm, null, "TouchSuccess");
         On(A + "/arms_tab", bch, "ShowArmsInfo");
         On(A + "/tool_tab", bch, "ShowToolInfo");
         On(A + "/defense_tab", bch, "ShowDefenseInfo");
@@ -214,6 +200,22 @@ public static class Scenes
         for (int c = 1; c <= 8; c++) for (int l = 1; l <= 5; l++) lmm.names[(c - 1) * 5 + l - 1] = Tex("name_" + c + "_" + l, 200, 50);
         bm.lmm = lmm;
         On(L + "/touch", lmm, null, "TouchSuccess");
+    }
+
+    // A shop tab: its carousel (card i stands for id first + i), the property panel with its labels and
+    // price, and the touch area that starts a drag.
+    private static T Shop<T>(string tab, string carousel, string card, int first, int count, Type cardScript, Type property, params string[] labels) where T : MonoBehaviour
+    {
+        T manager = O(tab + "/" + carousel, typeof(T)).GetComponent<T>();
+        for (int i = first; i < first + count; i++)
+        {
+            O(tab + "/" + carousel + "/" + card + "_" + i, typeof(UISprite), cardScript);
+            O(tab + "/" + carousel + "/" + card + "_" + i + "/background", typeof(UISprite));
+        }
+        O(tab + "/property", property);
+        foreach (string label in labels.Append("buy/price")) Label(tab + "/property/" + label);
+        On(tab + "/" + card + "_touch", manager, null, "TouchSuccess");
+        return manager;
     }
 
     // The three warning boxes; the select and submit boxes' ok buttons call the given handlers.
