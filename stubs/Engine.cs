@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         private static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
-        private static readonly Dictionary<Type, MethodInfo[]> messages = new Dictionary<Type, MethodInfo[]>();
+        private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         private static int pendingLevel = -1;
         private static AsyncOperation pendingOperation;
         private static double time;
@@ -142,7 +142,12 @@ namespace UnityEngine
         // Calls a message such as Start, Update or a bound handler on a behaviour, if it has one.
         public static void Call(MonoBehaviour b, string message, params object[] args)
         {
-            MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo m;
+            if (!messages.TryGetValue((b.GetType(), message), out m))
+            {
+                m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                messages[(b.GetType(), message)] = m;
+            }
             if (m == null || m.GetParameters().Length != args.Length) return;
             try
             {
