@@ -88,7 +88,10 @@ public class BonusManager : MonoBehaviour {
 			canPlay = false;stop=false;
 			speed=3;
             //随机数控制摇奖结果
-			int randNum = Random.Range (0, 100);
+			// The roll covers the sum of the weights (108), so every prize can be drawn.
+			int total = 0;
+			foreach(BonusModel bonus in bonusModels){ total += bonus.rate; }
+			int randNum = Random.Range (0, total);
 			BonusModel bm = null;
 			// Cumulative draw: e.g. roll 45 skips prize 1 (45-30=15), then 15<20 selects prize 2.
 			foreach(BonusModel bonus in bonusModels){
@@ -171,7 +174,7 @@ public class BonusModel {
 	public int tool_id; //道具编号
 	public int num; //奖品数量
 	/// <summary>
-	/// Weight out of a total of 100 across the list, used as percent chance.
+	/// Weight; the chance is this weight over the sum of all the weights.
 	/// </summary>
 	public int rate; //概率0-100
 	/// <summary>

@@ -67,6 +67,9 @@ public class ChapterSelect : MonoBehaviour {
 		if (chapter > 4) {
 			show_1_4.SetActive (false);
 			show_5_8.SetActive (true);
+		} else {
+			show_1_4.SetActive (true);
+			show_5_8.SetActive (false);
 		}
 		//变更对应的关卡箭头
 		for (int a=0; a<toggles.Length; a++) {

@@ -477,7 +477,11 @@ public class FightManager : MonoBehaviour
                         // automatically and refills to max.
                         if (hp < maxhp / 10)
                         {
-                            StartCoroutine(ShowLowHpAnim());
+                            if (!lowHp)
+                            {
+                                StartCoroutine(ShowLowHpAnim());
+                            }
+                            lowHp = true;
                             if (hpTool_num > 0)
                             {
                                 UseToolXLB();
@@ -1044,7 +1048,7 @@ public class FightManager : MonoBehaviour
         {
             pause = true;
             ShowWarningPanel(2, "是否花费10000金钱复活?");
-            Player.GetInstance().playerOptions.Add("option", 2);
+            Player.GetInstance().playerOptions["option"] = 2;
         }
     }
 
@@ -1138,8 +1142,8 @@ public class FightManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets openPausePanel, so a later ExitGame or ExitGameCancel leaves the pause state alone. The
-    /// flag stays set for the rest of this run and is only cleared by InitFightScence.
+    /// Sets openPausePanel, so ExitGame or ExitGameCancel leaves the pause state alone while the
+    /// pause panel is open. ContinueFight and EndHelp clear it again.
     /// </summary>
     public void PauseFight()
     {
@@ -1161,7 +1165,7 @@ public class FightManager : MonoBehaviour
     public void ContinueFight()
     {
         pause = false;
-        openPausePanel = true;
+        openPausePanel = false;
         touchPanel.SetActive(true);
         pausePanel.SetActive(false);
         foreach (GameObject go in objs)
@@ -1182,7 +1186,7 @@ public class FightManager : MonoBehaviour
     public void EndHelp()
     {
         pause = false;
-        openPausePanel = true;
+        openPausePanel = false;
         touchPanel.SetActive(true);
         helpPanel.SetActive(false);
         foreach (GameObject go in objs)
@@ -1746,13 +1750,16 @@ public class FightManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Closing a revive prompt (option 2) counts as declining it and ends in a loss. Closing an
-    /// armor prompt (option 3) lets the next InitFightScence skip the armor check. The option is
-    /// read before the options are cleared.
+    /// Closing a revive prompt (option 2) counts as declining it and ends in a loss, unless the
+    /// fight has already ended. Closing a gun prompt (option 1) without a repair leaves for level
+    /// select, since the fight cannot start with an overheated gun. Closing an armor prompt
+    /// (option 3) lets the next InitFightScence skip the armor check. The option is read before
+    /// the options are cleared.
     /// </summary>
     public void HideWarningPanel()
     {
-        if (Player.GetInstance().playerOptions["option"] != null && int.Parse(Player.GetInstance().playerOptions["option"].ToString()) == 2)
+        bool leave = Player.GetInstance().playerOptions["option"] != null && int.Parse(Player.GetInstance().playerOptions["option"].ToString()) == 1;
+        if (!stop && Player.GetInstance().playerOptions["option"] != null && int.Parse(Player.GetInstance().playerOptions["option"].ToString()) == 2)
         {
             stop = true;
             StartCoroutine(FightFail());
@@ -1766,6 +1773,10 @@ public class FightManager : MonoBehaviour
         warning_float.SetActive(false);
         warningPanel.SetActive(false);
         Player.GetInstance().playerOptions.Clear();
+        if (leave)
+        {
+            ExitFightToLevel();
+        }
     }
 
     public void WarningSubmitSubmit()
@@ -1781,6 +1792,8 @@ public class FightManager : MonoBehaviour
             {
                 HideWarningPanel();
                 ShowWarningPanel(3, "金钱不足,请到充值界面充值!");
+                // The note closes through HideWarningPanel, which then leaves the fight.
+                Player.GetInstance().playerOptions.Add("option", 1);
             }
             else
             {
@@ -1818,6 +1831,7 @@ public class FightManager : MonoBehaviour
                 // the current count, and leaves at least ten bullets. With -1 left, it becomes 10.
                 pause = false;
                 hp = maxhp;
+                lowHp = false;
                 time = time + 20;
                 max_pellet_num = max_pellet_num + 10;
                 pellet_num = pellet_num + 10;

@@ -129,7 +129,7 @@ public class LevelLoadManager
     /// </summary>
     public LevelModel GetLevelModel(int chapter, int level)
     {
-        if (chapterTable[chapter] == null)
+        if (chapterTable[chapter] == null && LevelContent.GetInstance().GetContent(chapter) != null)
         {
             //如果章节中没有关卡信息，则自动创建
             InitLevelLoadManager(chapter, LevelContent.GetInstance().GetContent(chapter));

@@ -292,17 +292,15 @@ public class LevelMoveManager : MonoBehaviour {
         // shorter snaps every card back to its slot.
         if(!this.isTouch && this.isMove)
         {
-            // At either end, a swipe toward the missing neighbour is dropped, and no snap-back
-            // runs either.
+            // At either end, a swipe toward the missing neighbour counts as a short swipe, so the
+            // cards snap back to their slots.
             if(this.centerIndex == 0 && this.endTouchPos.x - this.beginTouchPos.x >= 0.0f)
             {
-                this.isMove = false;
-                return;
+                this.endTouchPos = this.beginTouchPos;
             }
             if(this.centerIndex == this.touchMoves.Length - 1 && this.endTouchPos.x - this.beginTouchPos.x <= 0.0f)
             {
-                this.isMove = false;
-                return;
+                this.endTouchPos = this.beginTouchPos;
             }
             int backCenterIndex = -1;
             for (int i = 0; i < this.touchMoves.Length; ++i)

@@ -24,6 +24,9 @@ public class PlayerLoadManager
     //存储角色的领取登录奖励状态XmlNode
     private static XmlNode getLoginAwardNode;
 
+    //存储角色的血包数目XmlNode
+    private static XmlNode hpBagNode;
+
     //存储角色的当前默认选择的章节编号XmlNode
     private static XmlNode progressChapterNode;
 
@@ -213,6 +216,7 @@ public class PlayerLoadManager
         	}
         	
         	if(paramNodeChild.Name.Equals("hp_bag")){
+        		hpBagNode=paramNodeChild;
         		player.hp_bag=int.Parse(paramNodeChild.InnerText);
         	}
         	
@@ -492,6 +496,7 @@ public class PlayerLoadManager
         vipLevelNode.InnerXml=player.vip_level.ToString();
         seriesLoginDayNode.InnerXml=player.series_login_day.ToString();
         getLoginAwardNode.InnerXml=player.get_login_award.ToString();
+        hpBagNode.InnerXml=player.hp_bag.ToString();
         progressChapterNode.InnerXml=player.progress_chapter.ToString();
         progressLevelNode.InnerXml=player.progress_level.ToString();
         // Stores the save time rather than a login time, so the next day check is measured from

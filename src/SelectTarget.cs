@@ -30,6 +30,11 @@ public class SelectTarget : MonoBehaviour
     private bool canBiger = true;
 
     /// <summary>
+    /// The unzoomed scale, which ResetBackground restores.
+    /// </summary>
+    private Vector3 normalScale;
+
+    /// <summary>
     /// Zoom factor; BackgroundMove only clamps panning for 4 and 8.
     /// </summary>
     private int scaleRate = 4;
@@ -52,6 +57,7 @@ public class SelectTarget : MonoBehaviour
     void Start()
     {
         selfTran = transform;
+        normalScale = selfTran.localScale;
         mainCamera = Camera.main;
         fightManager = mainCamera.GetComponent<FightManager>();
         sight = GameObject.FindGameObjectWithTag("Sight");
@@ -137,14 +143,12 @@ public class SelectTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// Undoes the zoom by dividing the scale; it assumes the scale was multiplied by scaleRate, so
-    /// changing scaleRate while zoomed leaves a wrong scale.
+    /// Undoes the zoom, also one still animating: clearing isBiger ends BigerAnimation.
     /// </summary>
     private void ResetBackground()
     {
 
-        // Example: scale 4 with scaleRate 4 returns to 1.
-        selfTran.localScale = new Vector3(selfTran.localScale.x / scaleRate, selfTran.localScale.y / scaleRate, 1);
+        selfTran.localScale = normalScale;
 
         selfTran.position = new Vector3(0, 0, 0);
 
@@ -153,10 +157,6 @@ public class SelectTarget : MonoBehaviour
         isBiger = false;
     }
 
-    /// <summary>
-    /// isBiger is set before the animation ends, so a second tap can start ResetBackground while it
-    /// still runs.
-    /// </summary>
     private void BigerBackground()
     {
         if (canBiger)
@@ -193,6 +193,10 @@ public class SelectTarget : MonoBehaviour
 
             // Such a short wait lasts one frame, so the zoom takes about ten frames.
             yield return new WaitForSeconds(0.002f);
+            if (!isBiger)
+            {
+                yield break;
+            }
         }
 
         // The small map is updated only after the zoom finishes.

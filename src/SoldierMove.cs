@@ -395,6 +395,10 @@ public class SoldierMove : MonoBehaviour {
 		// stays idle.
 		if (animId == 2) {
 			while (true) {
+				// Holds fire while paused or dead, as the run loops do.
+				while (pause) {
+					yield return new WaitForSeconds (Time.deltaTime);
+				}
 				anim.SetBool ("fire_to_wait", false);
 				anim.SetBool ("wait_to_fire", true);
 				fightManager.EnemyFire (enemyModel.GetInstance_id ());

@@ -79,9 +79,10 @@ public class TouchMove : MonoBehaviour {
 				float tscale = size - 0.5f*Mathf.Abs(selfTran.position.x)/1.2f;
 				if (tscale < 0.2f) { tscale = 0.2f; }
 				selfTran.localScale = new Vector3 (tscale, tscale, 1);
+				//设置阴影
+				background.color = new Color(background.color.r, background.color.g, background.color.b, 1-Mathf.Abs(selfTran.position.x)/1.2f);
 			}
 			if(selfTran.position.x-next_x<0){
-				// Alpha is refreshed only when moving right.
 				float move_dest =  selfTran.position.x + Mathf.Min(speed*Time.deltaTime, next_x - selfTran.position.x); 
 				selfTran.position = new Vector3 (move_dest, selfTran.position.y, 0);
 				//设置缩放

@@ -133,13 +133,13 @@ public class TouchMove2 : MonoBehaviour
             }
             yield return new WaitForSeconds(Time.deltaTime);
         }
-        // Draw depth after snapping: the centre card is drawn on top (6), cards near ±0.8 get 5,
-        // and all others 4.
+        // Draw depth after snapping: the centre card is drawn on top (6), the neighbours at ±1.2
+        // get 5, and all others 4.
         if(Mathf.Abs(this.selfTran.position.x) < 0.2f)
         {
             this.background.depth = 6;
         }
-        else if(Mathf.Abs(this.selfTran.position.x) > 0.7f && Mathf.Abs(this.selfTran.position.x) < 0.9f)
+        else if(Mathf.Abs(this.selfTran.position.x) > 1.1f && Mathf.Abs(this.selfTran.position.x) < 1.3f)
         {
             this.background.depth = 5;
         }

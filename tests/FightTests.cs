@@ -90,12 +90,15 @@ public class FightTests
     public void TheSightPansOntoAnEnemyAndTheWallTakesTheFire()
     {
         Game game = Fight(2);
-        (int x, int y) = Game.Enemy(game.Show(), 1);
+        string start = game.Show();
+        string reset = game.Do("mouse 300 300\nclick BackGround\nclick pause\nclick continue\nwait 1").Show();
+        (int x, int y) = Game.Enemy(start, 1);
         string off = game.Do("mouse " + (x + 100) + " " + y + "\nclick BackGround\nwait 0.3").Show();
         string panned = game.Do("mouse 600 200\npress button\nmouse 350 200\nwait 0.04\nrelease").Show();
         string covered = game.Do(Fire(2) + "\n" + Unzoom + "\npress cover\nwait 10").Show();
         string exposed = game.Do("release\nwait 10").Show();
         game.Close();
+        Assert.Equal((x, y), Game.Enemy(reset, 1));
         Assert.True(Game.Enemy(off, 1).x < 400, off);
         Assert.InRange(Game.Enemy(panned, 1).x, 620, 660);
         Assert.DoesNotContain("enemy 1 ", covered);
@@ -170,15 +173,21 @@ public class FightTests
         string help = game.Do("click help\nclick page_1\nclick page_2").Show();
         string resumed = game.Do("click page_3\nwait 3").Show();
         string exit = game.Do("key escape").Show();
+        string exitLater = game.Do("wait 3").Show();
+        string again = game.Do("click exit_cancel\nclick pause\nclick continue\nkey escape").Show();
+        string againLater = game.Do("wait 3").Show();
         string menu = game.Do("click exit_cancel\nclick pause\nclick pause_to_level\nwait 0.5").Show();
         game.Close();
         string time = Game.Label(paused, "propertyPanel/time/Label");
         Assert.Contains("pausePanel", paused);
         Assert.Equal(time, Game.Label(still, "propertyPanel/time/Label"));
+        Assert.DoesNotContain("enemy_fire", still);
         Assert.Contains("page_3", help);
         Assert.Contains("touchPanel", resumed);
         Assert.True(int.Parse(Game.Label(resumed, "propertyPanel/time/Label")) < int.Parse(time));
         Assert.Contains("exitPanel", exit);
+        Assert.Equal(Game.Label(exit, "propertyPanel/time/Label"), Game.Label(exitLater, "propertyPanel/time/Label"));
+        Assert.Equal(Game.Label(again, "propertyPanel/time/Label"), Game.Label(againLater, "propertyPanel/time/Label"));
         Assert.Contains("scene 3", menu);
         Assert.Contains("open: levelPanel", menu);
     }
@@ -206,9 +215,10 @@ public class FightTests
     }
 
     [Theory]
-    [InlineData(30000)]
-    [InlineData(100)]
-    public void AnOverheatedGunOffersAPaidRepairBeforeTheFight(int money)
+    [InlineData(30000, "submit_ok")]
+    [InlineData(100, "submit_ok")]
+    [InlineData(30000, "submit_cancel")]
+    public void AnOverheatedGunOffersAPaidRepairBeforeTheFight(int money, string button)
     {
         InProcess game = new InProcess();
         game.Player.money = (long)money;
@@ -216,14 +226,18 @@ public class FightTests
         game.Call("UnityEngine", "UnityEngine.Application", "LoadLevel", 4);
         game.Do("wait 0.5");
         string prompt = game.Show();
-        game.Do("click submit_ok\nwait 0.5");
+        game.Do("click " + button + "\nwait 0.5");
         string after = game.Show();
+        game.Do("wait 2");
+        string later = game.Show();
+        bool repaired = money >= 200 && button == "submit_ok";
         Assert.Contains("warning_submit/content: 枪支过热值已满,是否花费 200 金钱修复枪支?", prompt);
         Assert.DoesNotContain("enemy ", prompt);
-        if (money >= 200) Assert.Contains("enemy 1 kind 1", after);
-        else Assert.Contains("金钱不足,请到充值界面充值!", after);
-        Assert.Equal(money >= 200 ? 0 : 200, (int)game.Player.armsTable[1].GetFray_num());
-        Assert.Equal(money >= 200 ? money - 200 : money, (long)game.Player.money);
+        if (repaired) Assert.Contains("enemy 1 kind 1", after);
+        else Assert.Contains("open: levelPanel", later);
+        if (money < 200) Assert.Contains("金钱不足,请到充值界面充值!", after);
+        Assert.Equal(repaired ? 0 : 200, (int)game.Player.armsTable[1].GetFray_num());
+        Assert.Equal(repaired ? money - 200 : money, (long)game.Player.money);
     }
 
     [Fact]

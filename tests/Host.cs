@@ -72,6 +72,9 @@ sealed class Game
 
     public string Run(string commands) { return Open().Do(commands).Close(); }
 
+    // What the game logged (standard error).
+    public string Log { get { lock (errors) return errors.ToString(); } }
+
     public XElement Param { get { return XDocument.Load(Path.Combine(Data, "player.xml")).Root.Element("param"); } }
 
     public long Value(string field) { return long.Parse(Param.Element(field).Value); }

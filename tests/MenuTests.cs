@@ -184,6 +184,14 @@ public class MenuTests
     }
 
     [Fact]
+    public void EveryPrizeOnTheWheelCanBeDrawn()
+    {
+        Game game = Today(p => { p.Element("today_free_bonus").Value = "1"; p.Element("money").Value = "10000000"; });
+        game.Run(Menu + "\nclick bonus_button\n" + string.Join("\n", Enumerable.Repeat("click spin\nclick bonus_close\nclick bonus_button", 200)));
+        Assert.Contains("空中支援x3", game.Log);
+    }
+
+    [Fact]
     public void TheFreeSpinIsUsedUpForTheDay()
     {
         Game game = Today(p => { p.Element("today_free_bonus").Value = "1"; p.Element("money").Value = "5000"; });
