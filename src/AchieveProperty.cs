@@ -14,7 +14,7 @@ public class AchieveProperty : MonoBehaviour {
 	private Transform selfTran;
 	private UISprite achievement;
 	private UISprite bar;
-	private UILabel name1;
+	private UILabel nameLabel;
 	private UILabel money;
 	private UILabel intro;
 	private UILabel progress;
@@ -35,7 +35,7 @@ public class AchieveProperty : MonoBehaviour {
 	void InitPanel () {
 		selfTran = this.transform;
 		achievement = selfTran.GetComponent<UISprite>();
-		name1 = selfTran.FindChild ("name").GetComponent<UILabel> ();
+		nameLabel = selfTran.FindChild ("name").GetComponent<UILabel> ();
 		money = selfTran.FindChild ("money_logo").FindChild ("money").GetComponent<UILabel> ();
 		intro = selfTran.FindChild ("intro").GetComponent<UILabel> ();
 		progress = selfTran.FindChild ("progress").GetComponent<UILabel> ();
@@ -58,7 +58,7 @@ public class AchieveProperty : MonoBehaviour {
 		}
 		type = _type;
 		achievementModel = am;
-		name1.text = am.GetName ();
+		nameLabel.text = am.GetName ();
 		money.text = am.GetAward ().ToString ();
 		intro.text = am.GetIntro ();
 		float cur_progress = 0;

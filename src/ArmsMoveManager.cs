@@ -47,8 +47,8 @@ public class ArmsMoveManager : MonoBehaviour {
 		
 		int total=transform.childCount;
 		touchMoves=new TouchMove[total];
-		// Children are indexed from 0 while this id places the centre at index usingIndex-1.
-		int usingIndex = Player.GetInstance().GetUsingArmsId();
+		// Children are indexed from 0, so the centre is child usingArmsId-1.
+		int usingArmsId = Player.GetInstance().GetUsingArmsId();
 
 		//动态布局
 		for (int i=0;i<total;i++) {
@@ -57,19 +57,19 @@ public class ArmsMoveManager : MonoBehaviour {
 			//将动态从数据模型表里获取的数据模型对象与其关联
 			touchMoves[i].SetArmsModel(i);
 			// Items more than one slot left of centre are stacked at x=-2.4 at scale 0.2.
-			if(i+2<usingIndex){
+			if(i+2<usingArmsId){
 				//左边小的2个
 				touchMoves[i].transform.position=new Vector3(-2.4f,0.12f,0);
 				touchMoves[i].transform.localScale=new Vector3(0.2f,0.2f,1);
 			}
-			if(i+2==usingIndex){
+			if(i+2==usingArmsId){
 				//左边大的1个
 				touchMoves[i].transform.position=new Vector3(-1.2f,0.12f,0);
 				touchMoves[i].transform.localScale=new Vector3(0.5f,0.5f,1);
 			}
-			// For usingIndex 3 the centre is child 2, child 1 sits left large and child 3 right
+			// For usingArmsId 3 the centre is child 2, child 1 sits left large and child 3 right
 			// large.
-			if(i+1==usingIndex){
+			if(i+1==usingArmsId){
 				//中间的1个
 				touchMoves[i].transform.position=new Vector3(0,0.12f,0);
 				touchMoves[i].transform.localScale=new Vector3(1f,1f,1);
@@ -78,12 +78,12 @@ public class ArmsMoveManager : MonoBehaviour {
 				//这个时候更新centerIndex
 				centerIndex=i;
 			}
-			if(i==usingIndex){
+			if(i==usingArmsId){
 				//右边大的1个
 				touchMoves[i].transform.position=new Vector3(1.2f,0.12f,0);
 				touchMoves[i].transform.localScale=new Vector3(0.5f,0.5f,1);
 			}
-			if(i>usingIndex){
+			if(i>usingArmsId){
 				//右边小的2个
 				touchMoves[i].transform.position=new Vector3(2.4f,0.12f,0);
 				touchMoves[i].transform.localScale=new Vector3(0.2f,0.2f,1);

@@ -354,15 +354,15 @@ public class ButtonManager : MonoBehaviour
 		// missing key makes the indexer return null, and ToString on it throws.
 		int option = int.Parse(Player.GetInstance().playerOptions["option"].ToString());
 		if(option == 1){
-			ArmsMoveManager object1 = (ArmsMoveManager)Player.GetInstance().playerOptions["object"];
+			ArmsMoveManager armsMoveManager = (ArmsMoveManager)Player.GetInstance().playerOptions["object"];
 			// Options are cleared before the call so the callee starts with an empty table.
 			Player.GetInstance().playerOptions.Clear();
-			object1.StoreArmsSubmit();
+			armsMoveManager.StoreArmsSubmit();
 		}
 		if(option == 2){
-			DefenseToolMoveManager object1 = (DefenseToolMoveManager)Player.GetInstance().playerOptions["object"];
+			DefenseToolMoveManager defenseToolMoveManager = (DefenseToolMoveManager)Player.GetInstance().playerOptions["object"];
 			Player.GetInstance().playerOptions.Clear();
-			object1.StoreDefenseToolSubmit();
+			defenseToolMoveManager.StoreDefenseToolSubmit();
 		}
 		
 		// Runs after the callee; it clears playerOptions again and hides every warning box,

@@ -1399,11 +1399,11 @@ public class FightManager : MonoBehaviour
 
         // The icon shrinks from scale 6 to 1 while fading in over five steps.
         icon_sprite.transform.localScale = new Vector3(6, 6, 6);
-        int scale_3 = 6;
+        int iconScale = 6;
         for (int i = 0; i < 5; i++)
         {
-            scale_3--;
-            icon_sprite.transform.localScale = new Vector3(scale_3, scale_3, scale_3);
+            iconScale--;
+            icon_sprite.transform.localScale = new Vector3(iconScale, iconScale, iconScale);
             icon_sprite.alpha = icon_sprite.alpha + 0.2f;
             yield return new WaitForSeconds(0.01f);
         }

@@ -157,9 +157,9 @@ public class LevelLoadManager
         Hashtable enemyInfoTable = levelModel.GetGroupTable();
         Hashtable firstEnemyInfos = (Hashtable)enemyInfoTable[1];
         // Hashtable key order is unspecified, so the resulting list order is not the XML order.
-        foreach (int instance_id in firstEnemyInfos.Keys)
+        foreach (int id in firstEnemyInfos.Keys)
         {
-            EnemyModel enemyModel = (EnemyModel)firstEnemyInfos[instance_id];
+            EnemyModel enemyModel = (EnemyModel)firstEnemyInfos[id];
             if (enemyModel.GetFirst().Equals("true"))
             {
                 result.Add(enemyModel);

@@ -83,8 +83,8 @@ public class LevelMoveManager : MonoBehaviour {
                 // Keeps the rect of the current sprite and only swaps its texture, so the new map
                 // image must match the size of the one placed in the scene.
                 this.touchMoves[0].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetTextureByName(levelModel.GetMap()), sprite.rect, new Vector2(0.5f, 0.5f));
-                Sprite sprite2 = this.touchMoves[0].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
-                this.touchMoves[0].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_1"), sprite2.rect, new Vector2(0.5f, 0.5f));
+                Sprite nameSprite = this.touchMoves[0].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
+                this.touchMoves[0].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_1"), nameSprite.rect, new Vector2(0.5f, 0.5f));
                 this.touchMoves[0].transform.GetComponent<UISprite>().alpha = 1.0f;
                 this.centerIndex = 0;
                 // levelModel was already dereferenced above for GetMap, so this null check comes
@@ -107,8 +107,8 @@ public class LevelMoveManager : MonoBehaviour {
                 this.touchMoves[1].transform.localScale = new Vector3(0.5f, 0.5f, 1.0f);
                 Sprite sprite = this.touchMoves[1].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite;
                 this.touchMoves[1].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetTextureByName(levelModel.GetMap()), sprite.rect, new Vector2(0.5f, 0.5f));
-                Sprite sprite2 = this.touchMoves[1].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
-                this.touchMoves[1].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_2"), sprite2.rect, new Vector2(0.5f, 0.5f));
+                Sprite nameSprite = this.touchMoves[1].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
+                this.touchMoves[1].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_2"), nameSprite.rect, new Vector2(0.5f, 0.5f));
                 this.touchMoves[1].transform.GetComponent<UISprite>().alpha = 0.5f;
             }
             if (touchmove.name.Equals("level_3"))
@@ -122,8 +122,8 @@ public class LevelMoveManager : MonoBehaviour {
                 this.touchMoves[2].transform.localScale = new Vector3(0.2f, 0.2f, 1.0f);
                 Sprite sprite = this.touchMoves[2].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite;
                 this.touchMoves[2].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetTextureByName(levelModel.GetMap()), sprite.rect, new Vector2(0.5f, 0.5f));
-                Sprite sprite2 = this.touchMoves[2].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
-                this.touchMoves[2].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_3"), sprite2.rect, new Vector2(0.5f, 0.5f));
+                Sprite nameSprite = this.touchMoves[2].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
+                this.touchMoves[2].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_3"), nameSprite.rect, new Vector2(0.5f, 0.5f));
                 this.touchMoves[2].transform.GetComponent<UISprite>().alpha = 0.0f;
             }
             if (touchmove.name.Equals("level_4"))
@@ -137,8 +137,8 @@ public class LevelMoveManager : MonoBehaviour {
                 this.touchMoves[3].transform.localScale = new Vector3(0.2f, 0.2f, 1.0f);
                 Sprite sprite = this.touchMoves[3].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite;
                 this.touchMoves[3].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetTextureByName(levelModel.GetMap()), sprite.rect, new Vector2(0.5f, 0.5f));
-                Sprite sprite2 = this.touchMoves[3].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
-                this.touchMoves[3].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_4"), sprite2.rect, new Vector2(0.5f, 0.5f));
+                Sprite nameSprite = this.touchMoves[3].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
+                this.touchMoves[3].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_4"), nameSprite.rect, new Vector2(0.5f, 0.5f));
                 this.touchMoves[3].transform.GetComponent<UISprite>().alpha = 0.0f;
             }
             if (touchmove.name.Equals("level_5"))
@@ -152,8 +152,8 @@ public class LevelMoveManager : MonoBehaviour {
                 this.touchMoves[4].transform.localScale = new Vector3(0.2f, 0.2f, 1.0f);
                 Sprite sprite = this.touchMoves[4].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite;
                 this.touchMoves[4].transform.FindChild("bg").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetTextureByName(levelModel.GetMap()), sprite.rect, new Vector2(0.5f, 0.5f));
-                Sprite sprite2 = this.touchMoves[4].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
-                this.touchMoves[4].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_5"), sprite2.rect, new Vector2(0.5f, 0.5f));
+                Sprite nameSprite = this.touchMoves[4].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite;
+                this.touchMoves[4].transform.FindChild("name").GetComponent<SpriteRenderer>().sprite = Sprite.Create(GetNameByName("name_" + chapter + "_5"), nameSprite.rect, new Vector2(0.5f, 0.5f));
                 this.touchMoves[4].transform.GetComponent<UISprite>().alpha = 0.0f;
             }
         }

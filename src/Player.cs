@@ -160,8 +160,8 @@ public class Player {
 		}
 		//玩家防御物品磨损之后
 		if(state==3){
-			PlayerDefenseToolModel playerArmsModel =(PlayerDefenseToolModel)defenseToolTable[tool_id];
-			playerArmsModel.SetSunHao_num(0);
+			PlayerDefenseToolModel playerDefenseToolModel =(PlayerDefenseToolModel)defenseToolTable[tool_id];
+			playerDefenseToolModel.SetSunHao_num(0);
 		}
 	}
 

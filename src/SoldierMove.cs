@@ -302,8 +302,8 @@ public class SoldierMove : MonoBehaviour {
 	/// <summary>
 	/// type 1 body, 2 head, 3 item, 0 hostage; only 1 and 2 trigger their kill effects.
 	/// </summary>
-	private void HitEnemy(int _hp,int type){
-		hp -= _hp;
+	private void HitEnemy(int harm,int type){
+		hp -= harm;
 		if (hp<=0) {
 			if (type == 2) {
 				fightManager.IncHead_num ();
