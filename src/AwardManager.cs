@@ -90,8 +90,7 @@ public class AwardManager : MonoBehaviour {
 		// keyed by tool_id; other types add nothing but still save.
 		if (bm.award_type == 1) {
 			Player.GetInstance ().money += bm.num;
-			GameObject go = GameObject.FindGameObjectWithTag("money");
-			go.GetComponent<AddMoneyAnim>().AddMoney();
+			GameObject.FindGameObjectWithTag("money").GetComponent<AddMoneyAnim>().AddMoney();
 		}
 		if (bm.award_type == 2) {
 			PlayerToolModel ptm = (PlayerToolModel)Player.GetInstance().toolTable[bm.tool_id];

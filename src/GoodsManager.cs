@@ -18,20 +18,16 @@ public class GoodsManager : MonoBehaviour {
 	void Init(){
 		selfTran = transform;
 		goods_1=selfTran.FindChild("goods_1").gameObject;
-		GoodsProperty goodsProperty1 = goods_1.GetComponent<GoodsProperty> ();
-		goodsProperty1.SetGoodsModel(new GoodsModel(1,100000,10,20000));
+		goods_1.GetComponent<GoodsProperty> ().SetGoodsModel(new GoodsModel(1,100000,10,20000));
 		
 		goods_2=selfTran.FindChild("goods_2").gameObject;
-		GoodsProperty goodsProperty2 = goods_2.GetComponent<GoodsProperty> ();
-		goodsProperty2.SetGoodsModel(new GoodsModel(2,80000,8,10000));
+		goods_2.GetComponent<GoodsProperty> ().SetGoodsModel(new GoodsModel(2,80000,8,10000));
 
 		goods_3=selfTran.FindChild("goods_3").gameObject;
-		GoodsProperty goodsProperty3 = goods_3.GetComponent<GoodsProperty> ();
-		goodsProperty3.SetGoodsModel(new GoodsModel(3,40000,4,5000));
+		goods_3.GetComponent<GoodsProperty> ().SetGoodsModel(new GoodsModel(3,40000,4,5000));
 
 		goods_4=selfTran.FindChild("goods_4").gameObject;
-		GoodsProperty goodsProperty4 = goods_4.GetComponent<GoodsProperty> ();
-		goodsProperty4.SetGoodsModel(new GoodsModel(4,20000,2,0));
+		goods_4.GetComponent<GoodsProperty> ().SetGoodsModel(new GoodsModel(4,20000,2,0));
 
 	}
 

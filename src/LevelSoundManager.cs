@@ -50,8 +50,7 @@ public class LevelSoundManager
 	/// </summary>
 	public  LevelSoundModel GetLevelSound (string name)
 	{
-		LevelSoundModel lsm = (LevelSoundModel)levelSounds [name];
-		return lsm;
+		return (LevelSoundModel)levelSounds [name];
 	}
 }
 

@@ -33,7 +33,7 @@ public class LoginProperty : MonoBehaviour {
             this.award_button.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
         }
         int series_login_day = Player.GetInstance().series_login_day;
-        for(int i = 0; i < 7; ++i)
+        for(int i = 0; i < awards.Length; ++i)
         {
             if(i < series_login_day)
             {

@@ -519,17 +519,13 @@ public class PlayerLoadManager
         // fray_num the last.
         for (int i = 1; i <= armsTableNode.Count; i++)
         {
-            XmlNode node2 = ((XmlNode)armsTableNode[i]).FirstChild;
+            XmlNode stateNode = ((XmlNode)armsTableNode[i]).FirstChild;
 
-            int state = ((PlayerArmsModel)player.armsTable[i]).GetState();
+            stateNode.InnerXml = ((PlayerArmsModel)player.armsTable[i]).GetState().ToString();
 
-            node2.InnerXml = state.ToString();
+            XmlNode frayNumNode = ((XmlNode)armsTableNode[i]).LastChild;
 
-            XmlNode node3 = ((XmlNode)armsTableNode[i]).LastChild;
-
-            int fray_num = ((PlayerArmsModel)player.armsTable[i]).GetFray_num();
-
-            node3.InnerXml = fray_num.ToString();
+            frayNumNode.InnerXml = ((PlayerArmsModel)player.armsTable[i]).GetFray_num().ToString();
         }
 
         for (int i = 1; i <= toolTableNode.Count; i++)
